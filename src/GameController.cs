@@ -59,7 +59,7 @@ public class GameController : MonoBehaviour {
 	public string moreAppLink;
 	public GameObject leafParticle;
 	GameObject storeLeafParticle;
-	public enum Character{Frog,Rabbit,Rat,Bear,Penguin,RabbitAnim,Duck,Teddy,Sheal}
+	public enum Character{Frog,Rabbit,Rat,Bear,Penguin,RabbitAnim,Duck,Teddy,Sheal,Harmonica}
 	public GameObject xylophone;
 	public List<GameObject> particleEffectgameobject = new List<GameObject>();
     public GameObject cloud;
