@@ -160,6 +160,7 @@ public class GameController : MonoBehaviour {
 		if(modeselectionrat.GetComponent<RectTransform>().anchoredPosition.x < 125)
 		{
 		    modeselectionratamincontrol = false;
+		    moveAmount = 0;
 		    modeselectionrat.GetComponent<RectTransform>().anchoredPosition = new Vector3(242, 230, 0);
 		    modeselectionrat.GetComponent<Animator>().SetBool("ModeselectionratAnim", false);
 		}

@@ -16,8 +16,9 @@ public class LeafParticle : MonoBehaviour {
 		// The object destroys itself after 2 s when killAfterLifetime is set.
 		if(killAfterLifetime)
         StartCoroutine("Kill");
-		// The renderer draws in the named sorting layer.
+		// The renderer draws in the named sorting layer, at the given order.
 		ps.GetComponent<Renderer> ().sortingLayerName = sortingLayer;
+		ps.GetComponent<Renderer> ().sortingOrder = sortingOrder;
 	}
 
 	IEnumerator Kill()

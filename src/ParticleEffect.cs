@@ -14,6 +14,8 @@ public class ParticleEffect : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		ps = GetComponent<ParticleSystem>();
+		ps.GetComponent<Renderer> ().sortingLayerName = sortingLayer;
+		ps.GetComponent<Renderer> ().sortingOrder = sortingOrder;
 		if(killAfterLifetime)
 			StartCoroutine("Kill");
 	}
