@@ -32,7 +32,7 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        /// <summary>When set, every load fails with this message.</summary>
+        /// <summary>When set, every load answered from then on fails with this message.</summary>
         public static string FailWith;
         public readonly AdSize Size;
         public bool Shown { get; private set; }
@@ -44,12 +44,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            var failure = FailWith;
             Engine.Later(() =>
             {
                 if (Destroyed) return;
-                if (failure == null) AdLoaded?.Invoke(this, EventArgs.Empty);
-                else AdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = failure });
+                if (FailWith == null) AdLoaded?.Invoke(this, EventArgs.Empty);
+                else AdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = FailWith });
             });
         }
 
@@ -70,7 +69,7 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        /// <summary>When set, every load fails with this message.</summary>
+        /// <summary>When set, every load answered from then on fails with this message.</summary>
         public static string FailWith;
         bool loaded;
         public bool Destroyed { get; private set; }
@@ -81,13 +80,12 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            var failure = FailWith;
             Engine.Later(() =>
             {
                 if (Destroyed) return;
-                loaded = failure == null;
+                loaded = FailWith == null;
                 if (loaded) AdLoaded?.Invoke(this, EventArgs.Empty);
-                else AdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = failure });
+                else AdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = FailWith });
             });
         }
 
