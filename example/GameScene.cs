@@ -103,6 +103,7 @@ public static class GameScene
         music.musicnumber = music.musictext.AddComponent<Text>();
         Singer("SingingRabbit", jungle, GameController.Character.Rabbit, noteEffect);
         Singer("Duck", jungle, GameController.Character.Duck, noteEffect);
+        Singer("QuietFrog", jungle, GameController.Character.Frog, noteEffect);
 
         // Indoor world
         gc.gameplaymode2 = indoor;
@@ -133,7 +134,6 @@ public static class GameScene
         gc.iceWorldWhiteBird.SetActive(false);
         gc.iceWorldWhiteBird.AddComponent<IceWorldWhiteBird>().bird = gc.iceWorldWhiteBird;
         Singer("SingingPenguin", ice, GameController.Character.Penguin, noteEffect);
-        Singer("QuietSeal", ice, GameController.Character.Sheal, noteEffect);
 
         canvas.SetActive(true);
         controllerObject.SetActive(true);
