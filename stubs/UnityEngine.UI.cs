@@ -46,6 +46,7 @@ namespace UnityEngine.EventSystems
             if (!target.activeInHierarchy) return target.name + " is not active";
             if (button == null) return target.name + " has no button";
             if (!button.interactable) return target.name + " is locked";
+            Engine.StartPending(); // the engine delivers taps from an Update, after pending Start calls
             button.onClick.Invoke();
             return null;
         }

@@ -238,11 +238,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            foreach (var b in Live().Where(b => !b.started))
-            {
-                b.started = true;
-                Call(b, "Start");
-            }
+            StartPending();
             frame++;
             time = frame * (double)Step;
             foreach (var b in Live().Where(b => b.started)) Call(b, "FixedUpdate");
@@ -260,6 +256,16 @@ namespace UnityEngine
             var due = later;
             later = new List<Action>();
             foreach (var action in due) action();
+        }
+
+        /// <summary>Start, once, for each active behaviour that hasn't had it; taps come after it too.</summary>
+        internal static void StartPending()
+        {
+            foreach (var b in Live().Where(b => !b.started))
+            {
+                b.started = true;
+                Call(b, "Start");
+            }
         }
 
         /// <summary>Runs the action at the end of the next frame, as an outside service answers later.</summary>
