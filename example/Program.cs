@@ -16,7 +16,11 @@ while ((line = Console.ReadLine()) != null)
     if (Console.IsInputRedirected) Console.WriteLine("> " + line.Trim());
     try
     {
-        if (words[0] == "tap" && words.Length == 2) Console.Write(GameScene.Tap(words[1]) is string why ? why + "\n" : "");
+        if (words[0] == "tap" && words.Length == 2)
+        {
+            var why = GameScene.Tap(words[1]);
+            if (why != null) Console.WriteLine(why);
+        }
         else if (words[0] == "wait" && words.Length == 2) Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
         else if (words[0] == "show") Show();
         else Console.WriteLine("commands: tap NAME, wait SECONDS, show");

@@ -481,12 +481,8 @@ public class GameTests
         Assert.Equal(new[] { "1", "2", "3", "1" }, Enumerable.Range(0, 4).Select(_ => { Tap("MusicButton"); return number.text; }));
         Assert.Equal("track1", Sound("MusicButton").clip.name);
 
-        GameScene.Load();
+        ToWorld("JungleButton");
         O("MusicButton").GetComponent<Backgroundsoundcontroller>().gameplayBackgroundaudioclip = new AudioClip[0];
-        Wait(5);
-        Tap("PlayButton");
-        Wait(0.5f);
-        Enter("JungleButton");
         Tap("MusicButton");
         Assert.Equal("0", O("MusicNumber").GetComponent<Text>().text);
         Assert.False(Sound("MusicButton").isPlaying);
