@@ -104,7 +104,7 @@ namespace UnityEngine
             Bury();
         }
 
-        void Bury()
+        internal void Bury()
         {
             destroyed = true;
             Engine.objects.Remove(this);
@@ -218,12 +218,7 @@ namespace UnityEngine
         /// <summary>A fresh scene: every object of the one before is removed and the clock restarts.</summary>
         public static void NewScene()
         {
-            foreach (var go in objects)
-            {
-                go.destroyed = true;
-                foreach (var c in go.components) c.destroyed = true;
-            }
-            objects.Clear();
+            foreach (var root in objects.Where(go => go.transform.parent == null).ToList()) root.Bury();
             later.Clear();
             frame = 0;
             time = 0;
