@@ -218,8 +218,8 @@ public static class GameScene
     {
         var singer = Make(name, parent, 0, -450).AddComponent<CharacterBehaviour>();
         singer.characterName = character;
-        singer.sprites = Sprites(name.ToLowerInvariant(), 2);
         var lower = name.ToLowerInvariant();
+        singer.sprites = Sprites(lower, 2);
         singer.clips = new[] { new AudioClip(lower + "_song_0", 1), new AudioClip(lower + "_song_1", 1) };
         singer.particleEffect = noteEffect;
     }
