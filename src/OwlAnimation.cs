@@ -30,6 +30,12 @@ public class OwlAnimation : MonoBehaviour
 		StartIdleAnim();
 	}
 
+	// Disabling stops the idle loop, so the next enable starts it again.
+	void OnDisable ()
+	{
+		isIdle = false;
+	}
+
 	public void StartIdleAnim ()
 	{
 		// The isIdle guard keeps a second idle loop from starting on top of one that runs.
@@ -40,7 +46,7 @@ public class OwlAnimation : MonoBehaviour
 			thisSprite.overrideSprite = idleSequence[id];
 			thisSprite.SetNativeSize();
 
-			StopCoroutine(FlyAnim());
+			StopAllCoroutines();
 			StartCoroutine(IdleAnim());
 		}
 	}
@@ -53,7 +59,7 @@ public class OwlAnimation : MonoBehaviour
 			id = 0;
 			thisSprite.SetNativeSize();
 
-			StopCoroutine(IdleAnim());
+			StopAllCoroutines();
 			StartCoroutine(FlyAnim());
 			StartCoroutine (StartFlying ());
 			gamecontroller.GetComponent<GameController> ().owl.GetComponent<AudioSource> ().Play ();
@@ -96,7 +102,7 @@ public class OwlAnimation : MonoBehaviour
 		}
 		thisSprite.overrideSprite = flySequence[id];
 		thisSprite.SetNativeSize();
-		// The loop stops after the step during which isIdle turns true.
+		// StartIdleAnim stops the loop when the owl goes idle.
 		if(!isIdle)
 		{
 			StartCoroutine(FlyAnim());

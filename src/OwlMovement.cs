@@ -32,6 +32,9 @@ public class OwlMovement : MonoBehaviour
 		moveAmount = 0;
 		isFlying = false;
 		thisTransform.anchoredPosition = startPosition; 	
+		// A return leg cut short by disabling is dropped, so the next flight goes out again.
+		if(endPosition == startPosition)
+			endPosition = new Vector2(560, 913);
 	}
 	
 	// Update is called once per frame

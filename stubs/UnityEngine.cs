@@ -178,6 +178,11 @@ namespace UnityEngine
             foreach (var r in routines.Where(r => r.enumerator == routine).ToList()) Engine.End(this, r);
         }
 
+        public void StopAllCoroutines()
+        {
+            foreach (var r in routines.ToList()) Engine.End(this, r);
+        }
+
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             invokes.Add(new Engine.Invocation { method = methodName, next = Engine.time + time, rate = repeatRate });
 

@@ -206,7 +206,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Owl_FliesToItsEnd_ReappearsMirrored_FliesBackAndGoesIdle()
+    public void Owl_FliesToItsEnd_ReappearsMirrored_FliesBackAndGoesIdle_IdlesAgainOnANewVisit()
     {
         ToWorld("JungleButton");
         var start = Pos("Owl");
@@ -224,6 +224,12 @@ public class GameTests
         Assert.Equal(start, Pos("Owl"));
         Assert.Equal(new Vector2(560, 913), movement.endPosition);
         Assert.StartsWith("owl_idle", Sprite("Owl"));
+        Tap("JungleHome");
+        Wait(0.5f);
+        Enter("JungleButton");
+        var idle = Sprite("Owl");
+        Wait(0.3f);
+        Assert.NotEqual(idle, Sprite("Owl"));
         Tap("Owl");
         Wait(0.1f);
         Assert.True(movement.isFlying);
