@@ -311,7 +311,7 @@ namespace UnityEngine
             if (!on)
             {
                 Call(b, "OnDisable");
-                foreach (var r in b.routines.ToList()) End(b, r);
+                b.StopAllCoroutines();
                 return;
             }
             if (!b.awake)
