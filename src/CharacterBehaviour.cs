@@ -36,7 +36,7 @@ controller=GameObject.Find("GameController").GetComponent<GameController>();
 		  characterName==GameController.Character.Duck )
 		 { 
         ChangeCharacterProperty();
-        musicalParticleEffect=Instantiate(particleEffect,this.transform.position,Quaternion.identity) as GameObject;
+        musicalParticleEffect=Instantiate(particleEffect,this.transform.position,Quaternion.identity);
 		
 		
 		// Spawned effects are only collected in the controller's list. This script never destroys

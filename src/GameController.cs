@@ -303,7 +303,7 @@ public class GameController : MonoBehaviour {
 		mainmenu.SetActive(true);
 		playbutton.GetComponent<Animator> ().SetBool ("PlayAnimate", true);
 		// Kept so Playbutton can destroy it when the menu is left.
-		storeLeafParticle = Instantiate (leafParticle, new Vector3(0, 5.16f, 0), Quaternion.identity) as GameObject;
+		storeLeafParticle = Instantiate (leafParticle, new Vector3(0, 5.16f, 0), Quaternion.identity);
 		// Called on every switch between the main menu and mode selection.
 		Admob.Instance.ShowHideBanner ();
 	}
@@ -522,7 +522,7 @@ public class GameController : MonoBehaviour {
         PlayFishAnim ();	
 		playbutton.GetComponent<Animator> ().SetBool ("PlayAnimate",true);
 
-		storeLeafParticle = Instantiate (leafParticle, new Vector3(0, 5.16f, 0), Quaternion.identity) as GameObject;
+		storeLeafParticle = Instantiate (leafParticle, new Vector3(0, 5.16f, 0), Quaternion.identity);
 	}
 	void PlayFishAnim()
 	{
