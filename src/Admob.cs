@@ -66,11 +66,9 @@ public class Admob : MonoBehaviour
 	//************************ads start ************
 	 private  void RequestBanner(AdSize adSize) {
 
-		string adUnitId;
-		adUnitId = bannerAdID;
-		bannerView=new BannerView(adUnitId,adSize, AdPosition.Top);
+		bannerView=new BannerView(bannerAdID,adSize, AdPosition.Top);
 		AdRequest request = new AdRequest.Builder().Build();
-		bannerView.AdLoaded += new EventHandler<EventArgs>(BannerLoaded);
+		bannerView.AdLoaded += BannerLoaded;
 		bannerView.AdFailedToLoad += BannerAdLoadFailed; 
 
     	bannerView.LoadAd(request);
@@ -80,9 +78,7 @@ public class Admob : MonoBehaviour
 
 
 	 private  void RequestInterstitial() {
-		string adUnitId;
-		adUnitId =  interstitialAdID;
-		interstitial = new InterstitialAd(adUnitId);
+		interstitial = new InterstitialAd(interstitialAdID);
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.AdLoaded += InterstitialAdLoaded;
         interstitial.AdClosed += InterstitialAdClosed;
