@@ -48,7 +48,7 @@ public class GameController : MonoBehaviour {
 	public GameObject indoreWorldbutton;
 	public GameObject iceWorldButton;
 	public GameObject backButtton;
-	private List<Vector2> fishPoistions = new List<Vector2>();
+	private List<Vector2> fishPositions = new List<Vector2>();
 	private List<Vector3> fishRotation = new List<Vector3>();
 	public float owlmoveSpeed;
 	public AudioSource fishjump;
@@ -76,7 +76,7 @@ public class GameController : MonoBehaviour {
 	public GameObject iceWorldWhiteBird;
 	public GameObject chick1;
 	public AudioSource cloudSound;
-	private IEnumerator coroutine;
+	private IEnumerator penguincoroutine;
 	private IEnumerator shealcoroutine;
 	private IEnumerator teddycoroutine;
 	GameObject canvas;
@@ -107,12 +107,12 @@ public class GameController : MonoBehaviour {
 
 		// The first three entries get a 0.85 scale in GetRandomFishPosition, so keep their order
 		// if positions are added.
-		fishPoistions.Add (new Vector2 (-162, -16));
-		fishPoistions.Add (new Vector2 (-295, -30));
-		fishPoistions.Add (new Vector2 (441, -61));
-		fishPoistions.Add (new Vector2 (570, -188));
-		fishPoistions.Add (new Vector2 (-688, -423));
-		fishPoistions.Add (new Vector2 (622, -423));
+		fishPositions.Add (new Vector2 (-162, -16));
+		fishPositions.Add (new Vector2 (-295, -30));
+		fishPositions.Add (new Vector2 (441, -61));
+		fishPositions.Add (new Vector2 (570, -188));
+		fishPositions.Add (new Vector2 (-688, -423));
+		fishPositions.Add (new Vector2 (622, -423));
 
 		// Transform.Rotate adds to the current rotation, so the 180 entry flips the fish from
 		// whatever way it faced last.
@@ -351,13 +351,13 @@ public class GameController : MonoBehaviour {
 		if (penguin.GetComponent<Animator> ().GetBool ("PenguinAnimate") == true) {
 			penguin.GetComponent<Animator> ().SetBool("PenguinAnimate",false);		
 		}
-		if (coroutine != null) {
-			StopCoroutine (coroutine);
-			coroutine = null;
+		if (penguincoroutine != null) {
+			StopCoroutine (penguincoroutine);
+			penguincoroutine = null;
 		}
-		coroutine = EndPenguinAnimation ();
+		penguincoroutine = EndPenguinAnimation ();
 		penguin.GetComponent<Animator> ().SetBool ("PenguinAnimate",true);
-		StartCoroutine (coroutine);
+		StartCoroutine (penguincoroutine);
 	}
 	public void OwlButton()
 	{
@@ -410,8 +410,8 @@ public class GameController : MonoBehaviour {
         // never arrives. At a 0.02 s step over 3550 units, it moves about 0.7 units. The 400
         // threshold is what makes it restart.
         cloud.GetComponent<RectTransform>().anchoredPosition = Vector2.Lerp(cloud.GetComponent<RectTransform>().anchoredPosition, endCloudPosition, Time.deltaTime * 0.01f);
-        float distCovered = Vector3.Distance(cloud.GetComponent<RectTransform>().anchoredPosition, endCloudPosition);
-        if (distCovered <= 400)
+        float distanceLeft = Vector3.Distance(cloud.GetComponent<RectTransform>().anchoredPosition, endCloudPosition);
+        if (distanceLeft <= 400)
         {
             setRandomStartAndEnd();
         }
@@ -535,7 +535,7 @@ public class GameController : MonoBehaviour {
 	Vector2 GetRandomFishPosition()
 	{
 		// Random.Range with ints excludes the maximum, so all six positions are possible.
-		int indexPos = UnityEngine.Random.Range (0, fishPoistions.Count);
+		int indexPos = UnityEngine.Random.Range (0, fishPositions.Count);
 		if (indexPos == 0 || indexPos == 1 || indexPos == 2) {
 			fish.GetComponent<RectTransform> ().localScale = new Vector3 (0.85f, 0.85f, 1);	
 		}
@@ -543,7 +543,7 @@ public class GameController : MonoBehaviour {
 		{
 			fish.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);	
 		}
-		return fishPoistions [indexPos];
+		return fishPositions [indexPos];
 	}
 	Vector3 GetRandomfishRotation()
 	{

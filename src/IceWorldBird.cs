@@ -71,9 +71,9 @@ public class IceWorldBird : MonoBehaviour {
 	void BirdMovement()
 	{
 		bird.GetComponent<RectTransform>().anchoredPosition = Vector2.Lerp(bird.GetComponent<RectTransform>().anchoredPosition, endposition, Time.deltaTime * 0.2f);
-		float distCovered = Vector3.Distance(bird.GetComponent<RectTransform>().anchoredPosition, endposition);
+		float distanceLeft = Vector3.Distance(bird.GetComponent<RectTransform>().anchoredPosition, endposition);
 		// The lerp never reaches the end, so within 50 units the bird jumps back to the start.
-		if (distCovered <= 50) {
+		if (distanceLeft <= 50) {
 			SetStartEnd();
 		}
 

@@ -12,7 +12,7 @@ public class OwlAnimation : MonoBehaviour
 	public Sprite[] idleSequence;
 	public Sprite[] flySequence;
 
-	Image thisSprite;
+	Image thisImage;
 	OwlMovement owlMovement;
 	GameController gamecontrollerobj;
 	int id;
@@ -20,7 +20,7 @@ public class OwlAnimation : MonoBehaviour
 
 	void Awake ()
 	{
-		thisSprite = GetComponent<Image>();
+		thisImage = GetComponent<Image>();
 		owlMovement = GetComponent<OwlMovement>();
 		StartIdleAnim();
 	}
@@ -43,8 +43,8 @@ public class OwlAnimation : MonoBehaviour
 		{
 			isIdle = true;
 			id = 0;
-			thisSprite.overrideSprite = idleSequence[id];
-			thisSprite.SetNativeSize();
+			thisImage.overrideSprite = idleSequence[id];
+			thisImage.SetNativeSize();
 
 			StopAllCoroutines();
 			StartCoroutine(IdleAnim());
@@ -57,7 +57,7 @@ public class OwlAnimation : MonoBehaviour
 		{
 			isIdle = false;
 			id = 0;
-			thisSprite.SetNativeSize();
+			thisImage.SetNativeSize();
 
 			StopAllCoroutines();
 			StartCoroutine(FlyAnim());
@@ -85,8 +85,8 @@ public class OwlAnimation : MonoBehaviour
 			{
 				id = 0;
 			}
-			thisSprite.overrideSprite = idleSequence[id];
-			thisSprite.SetNativeSize();
+			thisImage.overrideSprite = idleSequence[id];
+			thisImage.SetNativeSize();
 			StartCoroutine(IdleAnim());
 		}
 		yield return 0;
@@ -100,8 +100,8 @@ public class OwlAnimation : MonoBehaviour
 		{
 			id = 0;
 		}
-		thisSprite.overrideSprite = flySequence[id];
-		thisSprite.SetNativeSize();
+		thisImage.overrideSprite = flySequence[id];
+		thisImage.SetNativeSize();
 		// StartIdleAnim stops the loop when the owl goes idle.
 		if(!isIdle)
 		{
