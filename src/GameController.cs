@@ -528,7 +528,7 @@ public class GameController : MonoBehaviour {
 	{
 		fishjump.Play ();
 		fish.GetComponent<RectTransform> ().anchoredPosition = GetRandomFishPosition ();
-		fish.transform.Rotate (GetRandomfishRotation ());
+		fish.transform.Rotate (GetRandomFishRotation ());
 		fish.GetComponent<Animator> ().SetBool ("FishAnimate",true);
 		StartCoroutine ("EndAnimationFish");
 	}
@@ -545,7 +545,7 @@ public class GameController : MonoBehaviour {
 		}
 		return fishPositions [indexPos];
 	}
-	Vector3 GetRandomfishRotation()
+	Vector3 GetRandomFishRotation()
 	{
 		int index = UnityEngine.Random.Range (0, fishRotation.Count);
 		return fishRotation [index];
